@@ -1,0 +1,6 @@
+namespace Game.Common.UI.DataHooks
+{
+    using Carbon.Attributes;
+
+    public delegate bool GetRosterItemAvailable(Suid rosterItemID);
+}

@@ -1,0 +1,18 @@
+using Carbon.Attributes;
+using Carbon.Core;
+using Carbon.Simulation.Data;
+
+namespace Game.Common.Pipeline
+{
+    public class LevelPackageLoadResult
+    {
+        public Carbon.Simulation.Data.LevelAttributes Level { get; }
+        public DeltaAttributeDatabase LevelDb { get; }
+
+        public LevelPackageLoadResult(LevelAttributes level, DeltaAttributeDatabase levelDb)
+        {
+            Level = level;
+            LevelDb = levelDb;
+        }
+    }
+}

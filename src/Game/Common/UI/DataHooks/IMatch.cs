@@ -1,0 +1,9 @@
+namespace Game.Common.UI.DataHooks
+{
+    public interface IMatch : IGroup
+    {
+        string GameMode { get; }
+        bool AllowsBots();
+        bool HasSufficientTeamLayout();
+    }
+}

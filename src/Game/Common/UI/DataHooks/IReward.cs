@@ -1,0 +1,7 @@
+namespace Game.Common.UI.DataHooks
+{
+    public interface IReward
+    {
+        string ID { get; }
+    }
+}

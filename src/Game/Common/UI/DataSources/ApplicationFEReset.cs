@@ -1,0 +1,6 @@
+namespace Game.Common.UI.DataSources
+{
+    using Game.Common.Constants;
+
+    public delegate void ApplicationFEReset(ApplicationFEResetReason resetReason);
+}

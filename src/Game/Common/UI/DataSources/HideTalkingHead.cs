@@ -1,0 +1,4 @@
+namespace Game.Common.UI.DataSources
+{
+    public delegate void HideTalkingHead();
+}

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+
+using Carbon.Core;
+using Carbon.Core.Pipeline;
+
+using Game.Common.Pipeline;
+
+
+namespace Game.Common.Config
+{
+	public class OrcaDevRuntimeDataConfig : OrcaRuntimeDataConfig
+	{
+		public Path<HostPathSystem> BaseAttributesDir { get; protected set; }
+
+		internal OrcaDevRuntimeDataConfig(OrcaDevProjectConfig projectConfig)
+			: base(projectConfig.UnityProjectAssetsDir, projectConfig.UnityProjectDir)
+		{
+			BaseAttributesDir = CustomDataDir.Combine("Attributes");
+
+			// Carbon attributes
+			CommonAttributes = MakeAttributeConfig((OrcaAttributeSourceConfig)(object)projectConfig.CommonAttributes);
+			GamePackagesDir = Path<HostPathSystem>.Empty;
+
+			var builtInModesFromCK = new Dictionary<string, OrcaRuntimeGameModeConfig>(5)
+			{
+				{ "PvP", MakeUnityEditorGameModeConfig("PvP", projectConfig.ModePvpAttributes) },
+				{ "Campaign", MakeUnityEditorGameModeConfig("Campaign", projectConfig.ModeCampaignAttributes) },
+			};
+
+			BuiltInGameModes = builtInModesFromCK;
+
+			PersistenceDir = projectConfig.PersistenceDir;
+			LogsDir = projectConfig.LogsDir;
+			ReplaysDir = projectConfig.ReplaysDir;
+			StorageDir = projectConfig.StorageDir;
+			CampaignSavesDir = projectConfig.CampaignSavesDir;
+		}
+
+		private static OrcaRuntimeGameModeConfig MakeUnityEditorGameModeConfig(string id, OrcaAttributeSourceConfig attributes)
+		{
+			return new OrcaRuntimeGameModeConfig
+			{
+				ID = id,
+				Attributes = MakeAttributeConfig(attributes)
+			};
+		}
+
+		private static AttributeRuntimeDataConfig MakeAttributeConfig(OrcaAttributeSourceConfig attributes)
+		{
+			return new AttributeRuntimeDataConfig
+			{
+				SourcePath = (attributes).SourcePath,
+				ArchivePath = (attributes).UnityEditorArchivePath,
+				ArchiveLocalPath = (attributes).UnityEditorArchiveLocalPath
+			};
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Game.Common.UI
+{
+    public class UIDataSourceBase
+    {
+        public UIDataSourceBase()
+        {
+        }
+    }
+}

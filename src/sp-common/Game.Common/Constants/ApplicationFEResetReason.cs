@@ -1,0 +1,8 @@
+namespace Game.Common.Constants
+{
+public enum ApplicationFEResetReason
+{
+    Normal,
+    Invite
+}
+}

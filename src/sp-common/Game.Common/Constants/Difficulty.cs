@@ -1,0 +1,9 @@
+namespace Game.Common.Constants
+{
+	public enum Difficulty
+	{
+		Easy,
+		Normal,
+		Hard,
+	}
+}

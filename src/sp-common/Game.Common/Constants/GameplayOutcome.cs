@@ -1,0 +1,8 @@
+namespace Game.Common.Constants
+{
+	public enum GameplayOutcome
+	{
+        Victory = 0,
+        Defeat,
+	}
+}

@@ -1,0 +1,7 @@
+namespace Game.Common.Constants
+{
+    public enum GameplayWinCondition
+    {
+        Elimination = 0,
+    }
+}

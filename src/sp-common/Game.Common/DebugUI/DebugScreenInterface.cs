@@ -1,0 +1,8 @@
+namespace Game.Common.DebugUI
+{
+	public interface IScreen
+	{
+		string Name { get; }
+		void DrawGUI();
+	}
+}

@@ -1,0 +1,12 @@
+namespace Game.Common
+{
+  public enum ConstructionDataType
+  {
+    BuildingConstruct,
+    UnitProduce,
+    BuildingUpgrade,
+    HQCapture,
+    ObjectInteract,
+    None
+  }
+}

@@ -1,0 +1,10 @@
+namespace Game.Common
+{
+	public interface IGamePlayerPerformanceStat
+	{
+		string StatAttributeID { get; }
+		string StatUIID { get; }
+		int Value { get; }
+		string StatName { get; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace Game.Common.Persistence
+{
+    public interface IUserPreferences
+	{
+		void Save();
+		void Load();
+	}
+}
