@@ -6,7 +6,6 @@ namespace Game.Common.UI.DataSources
     using Carbon.Core.Collections;
 
     public delegate void SelectedMissionChanged();
-    public delegate void MissionSaveStatusChanged(Suid missionMapId, string difficulty);
 
     public interface IUICampaignFrontEndDataSource : IUIDataSource
     {

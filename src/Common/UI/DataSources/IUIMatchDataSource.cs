@@ -11,14 +11,6 @@ namespace Game.Common.UI.DataSources
     using System.Collections.Generic;
     using Constants;
 
-    public delegate void MatchJoinedHandler();
-    public delegate void MatchLeftHandler();
-    public delegate void MatchFailedHandler(bool canRetry);
-    public delegate void MatchPlayerJoinedHandler(NetworkPlayerID playerID);
-    public delegate void MatchPlayerLeftHandler(NetworkPlayerID playerID);
-    public delegate void MatchDataHandler(IMatch match);
-    public delegate void MatchPlayerDataHandler(NetworkPlayerID playerID);
-    public delegate void MatchCountdownTimeChangedHandler(int countDownTime);
 
     public interface IUIMatchDataSource : IUIDataSource
     {

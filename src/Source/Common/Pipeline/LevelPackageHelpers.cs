@@ -3,6 +3,7 @@ using Carbon.Core;
 using Carbon.Simulation.Data;
 using System.Collections.Generic;
 using Carbon.Core.Pipeline;
+using Carbon.Core.Services;
 using Game.Common.Pipeline.Packaging;
 
 namespace Game.Common.Pipeline

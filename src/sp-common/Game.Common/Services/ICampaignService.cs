@@ -2,7 +2,6 @@ using Carbon.Attributes;
 using Carbon.Core;
 using Carbon.Core.Collections;
 using Carbon.Simulation.Data;
-using Carbon.Simulation.Game.Constants;
 using Carbon.Simulation.SaveLoad;
 using Game.Common.Constants;
 
@@ -43,4 +42,5 @@ namespace Game.Common.Services
 	public delegate void CompletedMissionsUpdated();
 	public delegate void AutomatchStartHandler(string modeFilter, Carbon.Online.MatchMaking.MatchType automatchType);
 	public delegate void AutomacthLobbyChangedHandler();
+	public delegate void AutomacthPlayerInfoChangedHandler(int slotIndex, bool isForce);
 }

@@ -46,7 +46,7 @@ namespace Game.Common.UI.DataHooks
             Current = new UIRosterSlotEntry(rosterID);
         }
 
-        public void UpdateAvailable(Collection<Simulation.Data.RosterItemAttributes> newAvailable)
+        public void UpdateAvailable(Collection<Carbon.Simulation.Data.RosterItemAttributes> newAvailable)
         {
             for (int i = 0; i < newAvailable.Count; i++)
             {

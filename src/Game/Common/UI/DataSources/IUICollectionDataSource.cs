@@ -4,10 +4,6 @@ namespace Game.Common.UI.DataSources
     using Carbon.Attributes;
     using Carbon.Core.Collections;
 
-    public delegate void UpgradeResult(bool success);
-    public delegate void UpgradeRequested(ICollectable collectable);
-    public delegate void UpdateFilter();
-
     public interface IUICollectionDataSource : IUIDataSource
     {
         event UpgradeRequested OnUpgradeRequested;

@@ -28,7 +28,7 @@ namespace Game.Common.Pipeline
             BundledLevelsDir = HostPathUtility.Canonicalize(ProjectDir.Combine("Data", "Maps"));
             StagingLevelsDir = HostPathUtility.Canonicalize(ProjectDir.Combine("Storage", "Maps"));
 
-            CommonAttributes = new OrcaAttributeSourceConfig(kCommonAttributesID, this, HostPathUtility.Canonicalize(dataDir.Combine("Attributes.zip")));
+            CommonAttributes = new OrcaAttributeSourceConfig(kCommonAttributesID, this, HostPathUtility.Canonicalize(dataDir.Combine("Attributes.zip")), null);
             Attributes = new Dictionary<string, IAttributeSourceConfig> { { CommonAttributes.ID, CommonAttributes } };
 
             return true;

@@ -1,10 +1,8 @@
 using Carbon.Attributes;
 using Carbon.Core.Collections.Extensions;
-using Carbon.Core.Singletons;
 using Carbon.Online.Inventory;
 using Carbon.Online.MatchMaking;
 using Carbon.Simulation;
-using Carbon.Simulation.CommandSystem;
 using Carbon.Simulation.Data;
 using Game;
 using System;

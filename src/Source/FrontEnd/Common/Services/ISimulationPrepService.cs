@@ -7,7 +7,6 @@ namespace Game.Common.Services
     using Carbon.Attributes;
     using Carbon.Core.Events;
     using Carbon.Simulation;
-    using Carbon.Simulation.Infrastructure;
     using System.Collections.Generic;
 
     /// <summary>

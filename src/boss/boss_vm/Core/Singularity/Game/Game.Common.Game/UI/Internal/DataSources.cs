@@ -3,19 +3,15 @@ using System.Collections.Concurrent;
 using Carbon.Core.Collections;
 using Carbon.Attributes;
 using Carbon.Core;
-using Carbon.Core.Messaging;
 using Carbon.Presentation.Data;
 using Carbon.Simulation;
 using Carbon.Simulation.Data;
 using Carbon.Online;
-using Carbon.Online.Messages;
 using Carbon.Online.Profile;
 using Carbon.Online.MatchMaking;
-using Carbon.Online.Leaderboards;
 using Carbon.Online.Statistics;
 using Carbon.Network;
 using Game.Common.Services;
-using Game.Common.UI.DataHooks.Quests.Internal;
 using Carbon.Audio;
 using Carbon.Plugins;
 using Game.Common.UI.DataHooks;
@@ -273,7 +269,7 @@ namespace Game.Common.UI.DataHooks
     {
       AvailableFactions = new Collection<UIFaction>(3);
 
-      Collection<Suid> factions = GameUIBase.Instance.RosterDataSource.GetFactionAttributeIDs(mGameModeID);
+      var factions = GameUIBase.Instance.RosterDataSource.GetFactionAttributeIDs(mGameModeID);
       foreach (Suid factionID in factions)
         AvailableFactions.Add(new UIFaction(factionID, OnFactionSelected));
     }

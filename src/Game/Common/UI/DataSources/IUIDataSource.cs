@@ -1,0 +1,6 @@
+namespace Game.Common.UI.DataSources
+{
+    public interface IUIDataSource
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Game.Common.Services
+{
+	public interface IRewardsService : IPassiveService
+	{
+	}
+}
