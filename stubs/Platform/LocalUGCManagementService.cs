@@ -1,5 +1,6 @@
 // Stand-in for the platform's workshop behind IUGCManagementService, which cannot be had here.
 // It holds the items its host gives it: installed ones, and ones on the workshop with key/value tags.
+// Like the platform, it answers queries later: when its host runs its callbacks.
 // Creating, editing, deleting and text queries are not offered: those requests answer false.
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +14,7 @@ namespace Carbon.Online.UGC
         private readonly List<UGCItemInfo> mInstalledItems = new List<UGCItemInfo>();
         private readonly List<KeyValuePair<UGCItemInfo, KeyValuePair<string, string>>> mWorkshopItems = new List<KeyValuePair<UGCItemInfo, KeyValuePair<string, string>>>();
         private readonly HashSet<int> mOpenRequests = new HashSet<int>();
+        private readonly Queue<KeyValuePair<int, List<UGCItemInfo>>> mCompletedQueries = new Queue<KeyValuePair<int, List<UGCItemInfo>>>();
         private int mNextRequestID = 1;
 
         public event OnItemSubscribed OnItemSubscribed;
@@ -78,8 +80,18 @@ namespace Carbon.Online.UGC
             }
 
             List<UGCItemInfo> items = mWorkshopItems.Where(item => item.Value.Key == key && item.Value.Value == value).Select(item => item.Key).ToList();
-            OnQueryAllItemsByKeyValueTagCompleted?.Invoke(requestID, items);
+            mCompletedQueries.Enqueue(new KeyValuePair<int, List<UGCItemInfo>>(requestID, items));
             return true;
+        }
+
+        /// <summary>Raises the completion of each query made since the last run.</summary>
+        public void RunCallbacks()
+        {
+            while (mCompletedQueries.Count > 0)
+            {
+                KeyValuePair<int, List<UGCItemInfo>> query = mCompletedQueries.Dequeue();
+                OnQueryAllItemsByKeyValueTagCompleted?.Invoke(query.Key, query.Value);
+            }
         }
 
         public void ViewItem(ulong itemID)
