@@ -119,6 +119,7 @@ namespace Carbon.Attributes
         public ObjectBase ReferenceObject { get; set; }
     }
 
+    [System.Text.Json.Serialization.JsonConverter(typeof(ReferenceJsonConverterFactory))]
     public class Reference<T> : Reference where T : ObjectBase
     {
         public static implicit operator T(Reference<T> reference)
