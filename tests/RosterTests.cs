@@ -27,16 +27,16 @@ namespace Game.Common.Tests
         /// </summary>
         internal static IAttributeDatabase WriteRosterAttributes(TestFolder folder)
         {
-            var files = new Dictionary<string, string>
+            var files = new List<string>
             {
-                { "flagOff", "{ \"Type\": \"FeatureFlagAttributes\", \"ID\": \"flagOff\", \"Enabled\": false }" },
-                { "defaultName", "{ \"Type\": \"DefaultLoadoutDisplayNameAttributes\", \"ID\": \"defaultName\", \"DisplayName\": \"loc_roster_name\" }" },
-                { "commandersOnly", Collection("commandersOnly", "blue", true, false) }
+                "{ \"Type\": \"FeatureFlagAttributes\", \"ID\": \"flagOff\", \"Enabled\": false }",
+                "{ \"Type\": \"DefaultLoadoutDisplayNameAttributes\", \"ID\": \"defaultName\", \"DisplayName\": \"loc_roster_name\" }",
+                Collection("commandersOnly", "blue", true, false)
             };
             foreach (string faction in new[] { "blue", "red" })
             {
-                files.Add("Factions/" + faction, "{ \"Type\": \"FactionAttributes\", \"ID\": \"" + faction + "\", \"Roster\": \"" + faction + "Roster\" }");
-                files.Add(faction + "Roster", Collection(faction + "Roster", faction, faction == "red", true));
+                files.Add("{ \"Type\": \"FactionAttributes\", \"ID\": \"" + faction + "\", \"Roster\": \"" + faction + "Roster\" }");
+                files.Add(Collection(faction + "Roster", faction, faction == "red", true));
                 var items = new List<string> { faction + "Cmd0", faction + "Cmd1" };
                 for (int slot = 0; slot < 7; ++slot)
                 {
@@ -46,16 +46,10 @@ namespace Game.Common.Tests
                 foreach (string item in items)
                 {
                     string flag = item == "blueU0a" || item == "blueU1b" ? ", \"FeatureFlag\": \"flagOff\"" : string.Empty;
-                    files.Add("Items/" + item, "{ \"Type\": \"RosterItemAttributes\", \"ID\": \"" + item + "\", \"Blueprint\": \"" + item + "Bp\"" + flag + " }");
+                    files.Add("{ \"Type\": \"RosterItemAttributes\", \"ID\": \"" + item + "\", \"Blueprint\": \"" + item + "Bp\"" + flag + " }");
                 }
             }
-            foreach (KeyValuePair<string, string> file in files)
-            {
-                folder.WriteFile("game/Data/Attributes/" + file.Key + ".json", file.Value);
-            }
-
-            OrcaDevProjectConfig config = folder.MakeDevProject();
-            return ((OrcaAttributeSourceConfig)config.CommonAttributes).OpenEditable(out ICollection<Exception> setupErrors, out ICollection<AttributeLoadFailure> failedToLoad);
+            return folder.OpenAttributes(files.ToArray());
         }
 
         private static string Collection(string id, string faction, bool hideInLobby, bool withUnits)

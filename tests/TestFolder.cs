@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using Carbon.Attributes;
 using Carbon.Core.Pipeline;
 using Game.Common.Pipeline;
 using LitJson;
@@ -41,6 +43,17 @@ namespace Game.Common.Tests
                 throw new InvalidOperationException("The test project was not found.");
             }
             return config;
+        }
+
+        /// <summary>The development project's Common attributes, one object (JSON text) a file, opened as the game opens them.</summary>
+        public IAttributeDatabase OpenAttributes(params string[] objects)
+        {
+            for (int i = 0; i < objects.Length; ++i)
+            {
+                WriteFile("game/Data/Attributes/Object" + i.ToString("D3") + ".json", objects[i]);
+            }
+            OrcaDevProjectConfig config = MakeDevProject();
+            return ((OrcaAttributeSourceConfig)config.CommonAttributes).OpenEditable(out ICollection<Exception> setupErrors, out ICollection<AttributeLoadFailure> failedToLoad);
         }
 
         public static string PackageJson(PackageMetadataInfoV1 package)
