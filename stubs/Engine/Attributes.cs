@@ -172,15 +172,14 @@ namespace Carbon.Attributes
         IEnumerable<IDatabasePostProcessor> PostProcessors { get; }
     }
 
+    /// <summary>An attribute file that could not be read.</summary>
     public class AttributeLoadFailure
     {
         public string File { get; }
-        public Exception Error { get; }
 
-        public AttributeLoadFailure(string file, Exception error)
+        public AttributeLoadFailure(string file)
         {
             File = file;
-            Error = error;
         }
     }
 
@@ -265,7 +264,7 @@ namespace Carbon.Attributes
                 }
                 catch (Exception e) when (e is System.Text.Json.JsonException || e is LitJson.JsonException || e is KeyNotFoundException || e is InvalidOperationException || e is InvalidDataException || e is IOException)
                 {
-                    failures.Add(new AttributeLoadFailure(MakeFilePath(file), e));
+                    failures.Add(new AttributeLoadFailure(MakeFilePath(file)));
                 }
             }
             return objects;

@@ -8,21 +8,17 @@ namespace Carbon.Core
 {
     public abstract class PathSystem
     {
-        public abstract char Separator { get; }
     }
 
+    /// <summary>The host's file system.</summary>
     public sealed class HostPathSystem : PathSystem
     {
         public static readonly HostPathSystem Default = new HostPathSystem();
-
-        public override char Separator { get { return System.IO.Path.DirectorySeparatorChar; } }
     }
 
+    /// <summary>The engine's virtual file system, '/' separated.</summary>
     public sealed class VfsPathSystem : PathSystem
     {
-        public static readonly VfsPathSystem Default = new VfsPathSystem();
-
-        public override char Separator { get { return '/'; } }
     }
 
     /// <summary>

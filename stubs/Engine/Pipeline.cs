@@ -161,10 +161,6 @@ namespace Carbon.Core.Pipeline
 
     public interface ILevelMetadataService
     {
-        event Action LevelsChanged;
-
-        IEnumerable<LevelMetadataInfo> ListLevels();
-        LevelMetadataInfo GetLevelById(Suid levelId);
     }
 }
 
