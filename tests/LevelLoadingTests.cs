@@ -66,11 +66,6 @@ namespace Game.Common.Tests
             return packages;
         }
 
-        private static IAttributeDatabase OpenBaseAttributes(OrcaDevProjectConfig config)
-        {
-            return ((OrcaAttributeSourceConfig)config.CommonAttributes).OpenEditable(out ICollection<Exception> setupErrors, out ICollection<AttributeLoadFailure> failedToLoad);
-        }
-
         private static void WriteFolderPackage(TestFolder folder, string packageDir, string[] files)
         {
             for (int i = 0; i < files.Length; i += 2)
@@ -88,7 +83,7 @@ namespace Game.Common.Tests
                 WriteFolderPackage(folder, "game/Data/Maps/Hills", LevelPackageFiles("hills"));
                 PackageMetadataService packages = DiscoverPackages(config);
 
-                LevelPackageLoadResult result = LevelPackageHelpers.LoadLevelFromPackage(Suid.Parse("hills"), true, OpenBaseAttributes(config), new RecordingPostProcessors(), packages);
+                LevelPackageLoadResult result = LevelPackageHelpers.LoadLevelFromPackage(Suid.Parse("hills"), true, TestFolder.OpenCommonAttributes(config), new RecordingPostProcessors(), packages);
 
                 Assert.Equal(Suid.Parse("hills"), result.Level.ID);
                 Assert.Same(result.Level, result.LevelDb.GetObject<LevelAttributes>(Suid.Parse("hills")));
@@ -109,7 +104,7 @@ namespace Game.Common.Tests
                 TestFolder.WriteZip(folder.Combine("game", "Data", "Maps", "Zipped"), LevelPackageFiles("zipped"));
                 PackageMetadataService packages = DiscoverPackages(config);
 
-                LevelPackageLoadResult result = LevelPackageHelpers.LoadLevelFromPackage(Suid.Parse("zipped"), false, OpenBaseAttributes(config), null, packages);
+                LevelPackageLoadResult result = LevelPackageHelpers.LoadLevelFromPackage(Suid.Parse("zipped"), false, TestFolder.OpenCommonAttributes(config), null, packages);
 
                 Assert.Equal("terrain", System.Text.Encoding.UTF8.GetString(result.Level.LevelBinaryChunk));
                 Assert.Null(result.Level.TerrainLayerRef.ReferenceObject);
@@ -122,7 +117,7 @@ namespace Game.Common.Tests
         {
             OrcaDevProjectConfig config = folder.MakeDevProject();
             WriteFolderPackage(folder, "game/Data/Maps/Async", LevelPackageFiles("async", leftOutLayers));
-            var loader = new AsyncLevelDataLoader(Suid.Parse(levelId), OpenBaseAttributes(config), postProcessors, DiscoverPackages(config), results.Add);
+            var loader = new AsyncLevelDataLoader(Suid.Parse(levelId), TestFolder.OpenCommonAttributes(config), postProcessors, DiscoverPackages(config), results.Add);
 
             var mainThread = new UnitySynchronizationContext();
             SynchronizationContext previous = SynchronizationContext.Current;
@@ -204,7 +199,7 @@ namespace Game.Common.Tests
             using (var folder = new TestFolder())
             {
                 OrcaDevProjectConfig config = folder.MakeDevProject();
-                var loader = new AsyncLevelDataLoader(Suid.Parse("any"), OpenBaseAttributes(config), new RecordingPostProcessors(), DiscoverPackages(config), result => { });
+                var loader = new AsyncLevelDataLoader(Suid.Parse("any"), TestFolder.OpenCommonAttributes(config), new RecordingPostProcessors(), DiscoverPackages(config), result => { });
                 SynchronizationContext previous = SynchronizationContext.Current;
                 SynchronizationContext.SetSynchronizationContext(null);
                 try

@@ -52,7 +52,11 @@ namespace Game.Common.Tests
             {
                 WriteFile("game/Data/Attributes/Object" + i.ToString("D3") + ".json", objects[i]);
             }
-            OrcaDevProjectConfig config = MakeDevProject();
+            return OpenCommonAttributes(MakeDevProject());
+        }
+
+        public static IAttributeDatabase OpenCommonAttributes(OrcaDevProjectConfig config)
+        {
             return ((OrcaAttributeSourceConfig)config.CommonAttributes).OpenEditable(out ICollection<Exception> setupErrors, out ICollection<AttributeLoadFailure> failedToLoad);
         }
 

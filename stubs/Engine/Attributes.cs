@@ -195,15 +195,20 @@ namespace Carbon.Attributes
         {
             get
             {
-                string binaryFile = ListFiles().FirstOrDefault(file => file.EndsWith(kBinaryExtension, StringComparison.OrdinalIgnoreCase));
+                string binaryFile = FindBinaryFile();
                 return binaryFile == null ? null : ReadFile(binaryFile);
             }
         }
 
         public string GetBinaryFilePath()
         {
-            string binaryFile = ListFiles().FirstOrDefault(file => file.EndsWith(kBinaryExtension, StringComparison.OrdinalIgnoreCase));
+            string binaryFile = FindBinaryFile();
             return binaryFile == null ? null : MakeFilePath(binaryFile);
+        }
+
+        private string FindBinaryFile()
+        {
+            return ListFiles().FirstOrDefault(file => file.EndsWith(kBinaryExtension, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>Makes every attribute type of the loaded assemblies known by its name.</summary>
