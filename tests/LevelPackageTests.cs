@@ -187,6 +187,15 @@ namespace Game.Common.Tests
                 workshop.RunCallbacks();
                 Assert.Equal(new[] { true, false }, launched);
                 Assert.Equal(new ulong[] { 9 }, workshop.ViewedItems);
+
+                workshop.IsConnected = false;
+                names.Clear();
+                launched.Clear();
+                service.GetMissingLevelNameFromProvider(Suid.Parse("farAway"), names.Add);
+                service.LaunchProviderForMissingLevel(Suid.Parse("farAway"), launched.Add);
+                workshop.RunCallbacks();
+                Assert.Equal(new[] { "" }, names);
+                Assert.Equal(new[] { false }, launched);
             }
         }
 

@@ -27,7 +27,8 @@ namespace Carbon.Online.UGC
         public event RequestCompleteHandler OnRequestComplete { add { } remove { } }
 
         public ServiceAvailability Availability { get { return ServiceAvailability.Available; } }
-        public bool IsConnected { get { return true; } }
+        /// <summary>Whether the platform is reached; its host sets it, and it starts connected.</summary>
+        public bool IsConnected { get; set; } = true;
         public string PlatformName { get { return "Local"; } }
         public string PlatformAgreementText { get { return string.Empty; } }
         public int InvalidRequestID { get { return 0; } }

@@ -338,6 +338,7 @@ namespace Game.Common.Pipeline.Packaging
 			if (!mUGCManagementService.IsConnected)
 			{
 				onRequestCompleted("");
+				return;
 			}
 
 			int requestID = mUGCManagementService.PrepareRequest();
@@ -361,6 +362,7 @@ namespace Game.Common.Pipeline.Packaging
 			if (!mUGCManagementService.IsConnected)
 			{
 				onRequestCompleted(false);
+				return;
 			}
 
 			int requestID = mUGCManagementService.PrepareRequest();
