@@ -181,7 +181,7 @@ namespace Game.Common
         private PlayerLoadoutRosterEntry GetDefaultLoadout(int index)
         {
             var faction = mFactionAttributes[index % mFactionAttributes.Count];
-            var displayName = string.Format(mLocalizationService.Localize(mDefaultLoadoutDisplayNameAttributes.DisplayName), (index).ToString());
+            var displayName = string.Format(mLocalizationService.Localize(mDefaultLoadoutDisplayNameAttributes.DisplayName), index.ToString());
 
             return GetDefaultLoadout(faction, displayName, 0);
         }

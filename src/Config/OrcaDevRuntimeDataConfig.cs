@@ -18,13 +18,13 @@ namespace Game.Common.Config
 			BaseAttributesDir = CustomDataDir.Combine("Attributes");
 
 			// Carbon attributes
-			CommonAttributes = MakeAttributeConfig((OrcaAttributeSourceConfig)(object)projectConfig.CommonAttributes);
+			CommonAttributes = MakeAttributeConfig((OrcaAttributeSourceConfig)projectConfig.CommonAttributes);
 			GamePackagesDir = Path<HostPathSystem>.Empty;
 
 			var builtInModesFromCK = new Dictionary<string, OrcaRuntimeGameModeConfig>(5)
 			{
-				{ "PvP", MakeUnityEditorGameModeConfig("PvP", projectConfig.ModePvpAttributes) },
-				{ "Campaign", MakeUnityEditorGameModeConfig("Campaign", projectConfig.ModeCampaignAttributes) },
+				{ OrcaDevProjectConfig.kModePvpID, MakeUnityEditorGameModeConfig(OrcaDevProjectConfig.kModePvpID, projectConfig.ModePvpAttributes) },
+				{ OrcaDevProjectConfig.kModeCampaignID, MakeUnityEditorGameModeConfig(OrcaDevProjectConfig.kModeCampaignID, projectConfig.ModeCampaignAttributes) },
 			};
 
 			BuiltInGameModes = builtInModesFromCK;
@@ -49,9 +49,9 @@ namespace Game.Common.Config
 		{
 			return new AttributeRuntimeDataConfig
 			{
-				SourcePath = (attributes).SourcePath,
-				ArchivePath = (attributes).UnityEditorArchivePath,
-				ArchiveLocalPath = (attributes).UnityEditorArchiveLocalPath
+				SourcePath = attributes.SourcePath,
+				ArchivePath = attributes.UnityEditorArchivePath,
+				ArchiveLocalPath = attributes.UnityEditorArchiveLocalPath
 			};
 		}
 	}

@@ -13,7 +13,7 @@ namespace Game.Common.Pipeline
         public static LevelPackageLoadResult LoadLevelFromPackage(Suid levelId, bool resolveLazyReferences, IAttributeDatabase baseAttributes, IDatabasePostProcessorProvider databasePostProcessorProvider, IPackageMetadataService packageMetadataService)
         {
             var packageDir = packageMetadataService.GetPackagePathByLevelId(levelId);
-            var archiveFile = packageDir.Combine("Package.zip", true);
+            var archiveFile = packageDir.Combine(PackageMetadataService.kPackageFileName, true);
             AttributeObjectLoaderBase levelLoader;
 
             if (System.IO.File.Exists(archiveFile.Value))

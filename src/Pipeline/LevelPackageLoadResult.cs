@@ -6,7 +6,7 @@ namespace Game.Common.Pipeline
 {
     public class LevelPackageLoadResult
     {
-        public Carbon.Simulation.Data.LevelAttributes Level { get; }
+        public LevelAttributes Level { get; }
         public DeltaAttributeDatabase LevelDb { get; }
 
         public LevelPackageLoadResult(LevelAttributes level, DeltaAttributeDatabase levelDb)

@@ -25,7 +25,6 @@ namespace Game.Common.Pipeline
         {
             ID = id;
             Project = project;
-            Parent = null;
             Children = new Dictionary<string, IAttributeSourceConfig>();
             SourcePath = sourcePath;
             Parent = parentConfig;
@@ -39,7 +38,7 @@ namespace Game.Common.Pipeline
             UnityEditorArchiveLocalPath = parentDir.Combine(archiveName + "Local.zip", true);
         }
 
-        public IEditableAttributeDatabase OpenEditable(out System.Collections.Generic.ICollection<System.Exception> setupErrors, out ICollection<AttributeLoadFailure> failedToLoad)
+        public IEditableAttributeDatabase OpenEditable(out ICollection<Exception> setupErrors, out ICollection<AttributeLoadFailure> failedToLoad)
         {
             setupErrors = null;
             failedToLoad = null;

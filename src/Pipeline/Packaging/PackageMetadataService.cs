@@ -337,7 +337,7 @@ namespace Game.Common.Pipeline.Packaging
 		{
 			if (!mUGCManagementService.IsConnected)
 			{
-				onRequestCompleted("");
+				onRequestCompleted(kMissingLevelNameNotFoundText);
 				return;
 			}
 
@@ -351,7 +351,7 @@ namespace Game.Common.Pipeline.Packaging
 				}
 				else
 				{
-					onRequestCompleted("");
+					onRequestCompleted(kMissingLevelNameNotFoundText);
 				}
 			}
 			);
