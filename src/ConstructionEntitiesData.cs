@@ -11,10 +11,10 @@ namespace Game.Common
         public String EntityNameLocID;
         public String DataTypeInfoLocID;
 
-        public Carbon.Attributes.StreamableAssetDescriptor EntityIcon;
+        public StreamableAssetDescriptor EntityIcon;
 
         public ConstructionEntitiesData(ConstructionDataType dataType, String entityNameLocID, String infoLocID, 
-            Carbon.Attributes.StreamableAssetDescriptor entityIcon)
+            StreamableAssetDescriptor entityIcon)
         {
             DataType = dataType;
             EntityNameLocID = entityNameLocID;
