@@ -145,8 +145,11 @@ namespace Game.Common.Tests
                 folder.WriteFile("game/Persistence/Maps/Kept/package.json", Package(Level("kept")));
                 PackageMetadataService service = MakeService(config, new LocalUGCManagementService());
                 service.DiscoverPackages();
+                int changes = 0;
+                service.PackagesChanged += () => ++changes;
 
                 Assert.True(service.DeleteLevel(Suid.Parse("doomed")));
+                Assert.Equal(1, changes);
 
                 Assert.False(Directory.Exists(folder.Combine("game", "Persistence", "Maps", "Doomed")));
                 Assert.Equal(new[] { "kept" }, service.ListLevels().Select(l => l.ID.ToString()));

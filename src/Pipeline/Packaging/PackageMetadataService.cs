@@ -226,6 +226,7 @@ namespace Game.Common.Pipeline.Packaging
 			{
 				Directory.Delete(baseDir.Value, true);
 				mPackages.Remove(baseDir);
+				PackagesChanged?.Invoke();
 				return true;
 			}
 
