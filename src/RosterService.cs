@@ -41,7 +41,10 @@ namespace Game.Common
 
         void ISetUp.TearDown()
         {
-            ExportRosters();
+            if (mRosterList != null)
+            {
+                ExportRosters();
+            }
         }
 
         public PlayerLoadoutRoster GetDefaultPlayerLoadoutRoster(Suid gameModeID)

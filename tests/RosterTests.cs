@@ -8,6 +8,7 @@ using Carbon.Core.Collections;
 using Carbon.Core.Services;
 using Carbon.Localization.Core;
 using Carbon.Online;
+using Carbon.Online.Storage;
 using Carbon.Simulation.Data;
 using Game.Common.Pipeline;
 using Game.Common.UI.DataHooks;
@@ -129,6 +130,37 @@ namespace Game.Common.Tests
                 Assert.Equal(new[] { "Saved", "Roster 1", "Roster 2", "Roster 3", "Roster 4" }, rosters.Select(entry => entry.DisplayName));
                 Assert.Equal(saved.Loadout, rosters[0].Loadout);
                 Assert.Equal(5, File.ReadAllLines(folder.Combine("Storage", "rosters.json")).Length);
+            }
+        }
+
+        /// <summary>Cloud storage whose read has not come back yet; it counts the uploads asked of it.</summary>
+        private sealed class PendingStorage : IOnlineServices, IStorageService, IRequest<IStorageObject>
+        {
+            public int Uploads;
+
+            public IStorageService Storage { get { return this; } }
+            public IStorageObject Result { get { return null; } }
+            public event RequestStateChanged StateChanged { add { } remove { } }
+
+            public IRequest<IStorageObject> GetStorageObject(string folder, string name) { return this; }
+            public IRequest UploadStorageObject(string folder, string name, Stream data) { ++Uploads; return this; }
+            public void Execute() { }
+        }
+
+        [Fact]
+        public void RosterServiceTornDownBeforeItsRostersAreReadWritesNothing()
+        {
+            using (var folder = new TestFolder())
+            {
+                RosterService service = BindRosterService(WriteRosterAttributes(folder), folder.Combine("Storage"));
+                var storage = new PendingStorage();
+                ((IUse<IOnlineServices>)service).Bind(storage);
+
+                ((ISetUp)service).SetUp();
+                ((ISetUp)service).TearDown();
+
+                Assert.False(service.HasLoadedSavedRosters());
+                Assert.Equal(0, storage.Uploads);
             }
         }
 
