@@ -238,8 +238,11 @@ namespace Game.Common.Tests
                     PlayerLoadoutRosterEntry entry = editor.GetLoadoutEntry();
                     Assert.Equal("Mine", entry.DisplayName);
                     Assert.Equal(Suid.Parse("blueU2b"), entry.Loadout.Units[2].ItemID);
-                    Assert.True(editor.HasChanged(entry));
-                    Assert.False(editor.HasChanged(new PlayerLoadoutRosterEntry(entry.Loadout, "Other")));
+                    Assert.False(editor.HasChanged(entry));
+                    Assert.True(editor.HasChanged(new PlayerLoadoutRosterEntry(entry.Loadout, "Other")));
+                    PlayerLoadoutRoster otherUnit = PlayerLoadoutRoster.CreateFrom(entry.Loadout);
+                    otherUnit.Units[2] = new PlayerLoadoutRosterItem(Suid.Parse("blueU2a"));
+                    Assert.True(editor.HasChanged(new PlayerLoadoutRosterEntry(otherUnit, "Mine")));
 
                     PlayerLoadoutRoster red = new Roster(database.GetObject<FactionAttributes>(Suid.Parse("red")).Roster).DefaultLoadout;
                     red.Units[6] = new PlayerLoadoutRosterItem(Suid.Parse("redU6b"));

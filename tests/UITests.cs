@@ -134,15 +134,7 @@ namespace Game.Common.Tests
         public void HookValueIsEqualExactlyWhenItsFieldsAre(Type type)
         {
             FieldInfo[] fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            Func<Func<FieldInfo, object>, object> make = valueOf =>
-            {
-                object value = Activator.CreateInstance(type);
-                foreach (FieldInfo field in fields)
-                {
-                    field.SetValue(value, valueOf(field));
-                }
-                return value;
-            };
+            Func<Func<FieldInfo, object>, object> make = valueOf => MakeHookValue(type, valueOf);
             object original = make(field => Samples.Sample(field.FieldType, 1));
             MethodInfo equals = type.GetMethod("Equals", new[] { type });
 
@@ -151,6 +143,46 @@ namespace Game.Common.Tests
             {
                 object other = make(field => field == changed ? Samples.Sample(field.FieldType, 2) : field.GetValue(original));
                 Assert.False((bool)equals.Invoke(original, new[] { other }), changed.Name);
+            }
+        }
+
+        private static object MakeHookValue(Type type, Func<FieldInfo, object> valueOf)
+        {
+            object value = Activator.CreateInstance(type);
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                field.SetValue(value, valueOf(field));
+            }
+            return value;
+        }
+
+        [Theory]
+        [InlineData(typeof(GroupPlayerSlotData))]
+        [InlineData(typeof(GroupPlayerData))]
+        [InlineData(typeof(MatchPlayerSlotData))]
+        [InlineData(typeof(MatchSurrenderPlayerData))]
+        [InlineData(typeof(InGamePlayerPerformanceStatData))]
+        public void HookValuesSortInOneOrderAndDifferFromTheEmptyValue(Type type)
+        {
+            object empty = Activator.CreateInstance(type);
+            List<object> values = Enumerable.Range(1, 20).Select(n => MakeHookValue(type, field => Samples.Sample(field.FieldType, n))).ToList();
+            MethodInfo compareTo = type.GetMethod("CompareTo", new[] { type });
+            MethodInfo equals = type.GetMethod("Equals", new[] { type });
+            Func<object, object, int> compare = (lhs, rhs) => (int)compareTo.Invoke(lhs, new[] { rhs });
+
+            foreach (object value in values)
+            {
+                Assert.False((bool)equals.Invoke(value, new[] { empty }));
+                Assert.False((bool)equals.Invoke(empty, new[] { value }));
+            }
+            values.Add(empty);
+            values.Sort((lhs, rhs) => compare(lhs, rhs));
+            for (int i = 0; i < values.Count; ++i)
+            {
+                for (int j = i + 1; j < values.Count; ++j)
+                {
+                    Assert.True(compare(values[i], values[j]) <= 0 && compare(values[j], values[i]) >= 0);
+                }
             }
         }
 

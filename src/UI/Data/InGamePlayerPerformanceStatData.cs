@@ -25,19 +25,19 @@ namespace Game.UI.Data
 
         public override int GetHashCode()
         {
-            return Carbon.Core.Checksum.Combine(mStatID.GetHashCode(), mStatAttribute.ID.GetHashCode(), mCurrentValue.GetHashCode());
+            return Carbon.Core.Checksum.Combine(mStatID == null ? 0 : mStatID.GetHashCode(), mStatAttribute == null ? 0 : mStatAttribute.ID.GetHashCode(), mCurrentValue.GetHashCode());
         }
 
         public bool Equals(InGamePlayerPerformanceStatData other)
         {
-            return mStatAttribute.ID == other.mStatAttribute.ID
+            return mStatAttribute?.ID == other.mStatAttribute?.ID
                 && mStatID == other.mStatID
                 && mCurrentValue == other.mCurrentValue;
         }
 
         public int CompareTo(InGamePlayerPerformanceStatData other)
         {
-            return GetHashCode() - other.GetHashCode();
+            return GetHashCode().CompareTo(other.GetHashCode());
         }
 
         public static bool operator ==(InGamePlayerPerformanceStatData lhs, InGamePlayerPerformanceStatData rhs)

@@ -32,7 +32,7 @@ namespace Game.Common.UI.DataHooks
 
         public int CompareTo(GroupPlayerData other)
         {
-            return GetHashCode() - other.GetHashCode();
+            return GetHashCode().CompareTo(other.GetHashCode());
         }
 
         public static bool operator ==(GroupPlayerData lhs, GroupPlayerData rhs) { return lhs.Equals(rhs); }

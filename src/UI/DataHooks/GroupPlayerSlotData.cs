@@ -28,7 +28,7 @@ namespace Game.Common.UI.DataHooks
 
         public int CompareTo(GroupPlayerSlotData other)
         {
-            return GetHashCode() - other.GetHashCode();
+            return GetHashCode().CompareTo(other.GetHashCode());
         }
 
         public static bool operator ==(GroupPlayerSlotData lhs, GroupPlayerSlotData rhs) { return lhs.Equals(rhs); }

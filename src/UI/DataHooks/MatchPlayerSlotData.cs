@@ -43,14 +43,14 @@ namespace Game.Common.UI.DataHooks
                                     IsReady.GetHashCode(), 
                                     MMR.GetHashCode(), 
                                     Ping.GetHashCode(), 
-                                    Roster.GetHashCode(), 
+                                    Roster == null ? 0 : Roster.GetHashCode(), 
                                     SelectedAvatar.GetHashCode(),
                                     IsForceUpdate.GetHashCode());
         }
 
         public int CompareTo(MatchPlayerSlotData other)
         {
-            return GetHashCode() - other.GetHashCode();
+            return GetHashCode().CompareTo(other.GetHashCode());
         }
 
         public static bool operator ==(MatchPlayerSlotData lhs, MatchPlayerSlotData rhs) { return lhs.Equals(rhs); }

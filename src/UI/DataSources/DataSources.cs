@@ -96,7 +96,7 @@ namespace Game.Common.UI.DataHooks
 
     public int CompareTo(MatchSurrenderPlayerData other)
     {
-      return this.GetHashCode() - other.GetHashCode();
+      return this.GetHashCode().CompareTo(other.GetHashCode());
     }
   }
 
@@ -204,19 +204,19 @@ namespace Game.Common.UI.DataHooks
     public Boolean HasChanged(PlayerLoadoutRosterEntry savedEntry)
     {
       if (savedEntry.DisplayName != DisplayName)
-        return false;
+        return true;
 
       if (CurrentFaction == null || CurrentFaction.FactionAttributeID != savedEntry.Loadout.Faction)
-        return false;
+        return true;
 
       if (!CommanderSlot.IsEquipped(savedEntry.Loadout.Commander.ItemID))
-        return false;
+        return true;
 
       for (int i = 0; i < savedEntry.Loadout.Units.Length; i++)
         if (!UnitSlots[i].IsEquipped(savedEntry.Loadout.Units[i].ItemID))
-          return false;
+          return true;
 
-      return true;
+      return false;
     }
 
     public PlayerLoadoutRosterEntry GetLoadoutEntry()
