@@ -134,14 +134,13 @@ namespace Game.Common.Tests
         public void HookValueIsEqualExactlyWhenItsFieldsAre(Type type)
         {
             FieldInfo[] fields = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            Func<Func<FieldInfo, object>, object> make = valueOf => MakeHookValue(type, valueOf);
-            object original = make(field => Samples.Sample(field.FieldType, 1));
+            object original = MakeHookValue(type, field => Samples.Sample(field.FieldType, 1));
             MethodInfo equals = type.GetMethod("Equals", new[] { type });
 
-            Assert.True((bool)equals.Invoke(original, new[] { make(field => field.GetValue(original)) }));
+            Assert.True((bool)equals.Invoke(original, new[] { MakeHookValue(type, field => field.GetValue(original)) }));
             foreach (FieldInfo changed in fields)
             {
-                object other = make(field => field == changed ? Samples.Sample(field.FieldType, 2) : field.GetValue(original));
+                object other = MakeHookValue(type, field => field == changed ? Samples.Sample(field.FieldType, 2) : field.GetValue(original));
                 Assert.False((bool)equals.Invoke(original, new[] { other }), changed.Name);
             }
         }
